@@ -43,19 +43,14 @@ public static class Program {
         game = Scenes.BuildGameplay();
         GameStep("Gameplay scene at " + position + ", gun " + gun, () => { });
         GameStep("Drag (100, 40)", () => Scenes.Touch(TouchPhase.Moved, 640, 360, 100, 40));
-        GameStep("Pinch out", () => Pinch(20));
-        GameStep("Pinch in", () => Pinch(-20));
+        GameStep("Pinch out", () => Scenes.Pinch(20));
+        GameStep("Pinch in", () => Scenes.Pinch(-20));
         for (int shot = 1; shot <= 3; shot++) {
             GameStep("Shoot", game.player.ShootButtonPressed);
         }
         for (int second = 5; second <= 30; second += 5) {
             GameStep("Run to " + second + " s", () => { }, 5);
         }
-    }
-
-    static void Pinch(float spread) {
-        Scenes.Touch(TouchPhase.Began, 500, 360, -spread, 0);
-        Scenes.Touch(TouchPhase.Began, 780, 360, spread, 0);
     }
 
     static void MenuStep(string step, Action press, int frames) {

@@ -130,8 +130,8 @@ public static class Scenes {
         scene.ragdoll = body.AddComponent<RagdollForce>();
         scene.ragdoll.startingVelocity = new Vector3(0, 2, 6);
 
-        // The view check looks along -x, away from the animal; a rock lies 20 units ahead, a hill
-        // 60, and a tree top stands above the animal's start.
+        // The view check looks along -x, away from the animal; a rock lies 20 units ahead and a hill
+        // 60.
         GameObject watcher = new GameObject("Watcher");
         watcher.transform.position = new Vector3(100, 5, 450);
         watcher.transform.rotation = Quaternion.Euler(new Vector3(0, 270, 0));
@@ -139,7 +139,6 @@ public static class Scenes {
         scene.view.target = scene.animal.transform;
         Obstacle("Rock", new Vector3(80, 5, 450));
         Obstacle("Hill", new Vector3(40, 5, 450));
-        Obstacle("TreeTop", new Vector3(150, 60, 450));
 
         scene.animal.SetActive(true);
         player.SetActive(true);
@@ -157,5 +156,17 @@ public static class Scenes {
     /// </summary>
     public static void Touch(TouchPhase phase, float x, float y, float deltaX, float deltaY) {
         Host.touches.Add(new Touch { phase = phase, position = new Vector2(x, y), deltaPosition = new Vector2(deltaX, deltaY) });
+    }
+
+    /// <summary>
+    /// Two fingers land 280 pixels apart and run a frame, then move apart by spread each (closer
+    /// when it is negative) in the next frame.
+    /// </summary>
+    public static void Pinch(float spread) {
+        Touch(TouchPhase.Began, 500, 360, 0, 0);
+        Touch(TouchPhase.Began, 780, 360, 0, 0);
+        Host.Frame();
+        Touch(TouchPhase.Moved, 500 - spread, 360, -spread, 0);
+        Touch(TouchPhase.Moved, 780 + spread, 360, spread, 0);
     }
 }

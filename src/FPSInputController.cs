@@ -920,17 +920,17 @@ public class FPSInputController : MonoBehaviour
     }
 
     /// <summary>
-    /// Zoom steps are taken only on a frame where exactly two touches are down and both are in the
-    /// Began phase. Fingers that land on different frames, or that keep moving after landing, never
-    /// change pinchLevel.
+    /// A zoom step is taken on each frame where exactly two touches are down and both are in the
+    /// Moved phase. A frame where either finger has just landed or is held still does not change
+    /// pinchLevel.
     /// </summary>
     void checkPinch()
     {
         if (Input.touchCount == 2)
         {
-            if (Input.GetTouch(0).phase == TouchPhase.Began)
+            if (Input.GetTouch(0).phase == TouchPhase.Moved)
             {
-                if (Input.GetTouch(1).phase == TouchPhase.Began)
+                if (Input.GetTouch(1).phase == TouchPhase.Moved)
                 {
                     midPoint = new Vector2((Input.GetTouch(0).position.x + Input.GetTouch(1).position.x) / 2f,
                                            (Input.GetTouch(0).position.y + Input.GetTouch(1).position.y) / 2f);

@@ -12,7 +12,7 @@ public class InViewObjec : MonoBehaviour {
     // Update is called once per frame
     void Update() {
         // Recomputed every frame, so target must be assigned.
-        isInView = Physics.CapsuleCast(transform.position, target.position, 30, transform.rotation.eulerAngles, out myhit);
+        isInView = Physics.CapsuleCast(transform.position, target.position, 30, transform.forward, out myhit);
         // Logs every collider within 40 units straight ahead, every frame.
         foreach (RaycastHit hit in Physics.RaycastAll(transform.position, transform.forward, 40)) {
             Debug.Log("InView: " + hit.collider.name);

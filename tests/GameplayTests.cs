@@ -27,8 +27,7 @@ public class GameplayTests {
     }
 
     static void Pinch(float spread) {
-        Scenes.Touch(TouchPhase.Began, 500, 360, -spread, 0);
-        Scenes.Touch(TouchPhase.Began, 780, 360, spread, 0);
+        Scenes.Pinch(spread);
         Host.Frame();
     }
 
@@ -137,10 +136,10 @@ public class GameplayTests {
     }
 
     [Fact]
-    public void EqualGapsAndTouchesThatDidNotBeginTogetherDoNothing() {
+    public void EqualGapsAndAFingerHeldStillDoNothing() {
         Play(PlayerPosition.Position0, 0);
         Pinch(0);
-        Scenes.Touch(TouchPhase.Began, 500, 360, -20, 0);
+        Scenes.Touch(TouchPhase.Stationary, 500, 360, 0, 0);
         Scenes.Touch(TouchPhase.Moved, 780, 360, 20, 0);
         Host.Frame();
         AssertZoom(0, false, 60);

@@ -80,7 +80,7 @@ public class WorldTests {
         Assert.True(game.view.isInView);
         Assert.Contains("InView: Rock", log);
         Assert.DoesNotContain("InView: Hill", log);
-        game.animal.transform.position = new Vector3(100, 5, 300);
+        game.view.transform.rotation = Quaternion.Euler(new Vector3(0, 90, 0));
         Host.Frame();
         Assert.False(game.view.isInView);
     }
