@@ -98,7 +98,7 @@ public static class Scenes {
             }
             input.targetLevel[level - 1] = group;
             // The scene file sets the serialized fields target1 to target20 by name.
-            typeof(FPSInputController).GetField(level == 10 ? "target1o" : "target" + level).SetValue(input, targets);
+            typeof(FPSInputController).GetField("target" + level).SetValue(input, targets);
         }
         scene.player = input;
 

@@ -37,7 +37,7 @@ public class FPSInputController : MonoBehaviour
     public GameObject[] target7;
     public GameObject[] target8;
     public GameObject[] target9;
-    public GameObject[] target1o;
+    public GameObject[] target10;
     public GameObject[] target11;
     public GameObject[] target12;
     public GameObject[] target13;
@@ -373,55 +373,55 @@ public class FPSInputController : MonoBehaviour
     }
 
     /// <summary>
-    /// Needs at least 6 entries in target1o. Entries 0 and 1 are both hidden after the first 7
+    /// Needs at least 6 entries in target10. Entries 0 and 1 are both hidden after the first 7
     /// seconds, and 1 comes back later.
     /// </summary>
     private IEnumerator Level10()
     {
         yield return new WaitForSeconds(7f);
-        target1o[0].SetActive(false);
-        target1o[1].SetActive(false);
-        target1o[4].SetActive(true);
+        target10[0].SetActive(false);
+        target10[1].SetActive(false);
+        target10[4].SetActive(true);
         yield return new WaitForSeconds(5f);
-        target1o[4].SetActive(false);
-        target1o[3].SetActive(true);
+        target10[4].SetActive(false);
+        target10[3].SetActive(true);
         yield return new WaitForSeconds(5f);
-        if (target1o[3] != null)
+        if (target10[3] != null)
         {
-            target1o[3].SetActive(false);
+            target10[3].SetActive(false);
         }
-        target1o[1].SetActive(true);
-        target1o[2].SetActive(true);
+        target10[1].SetActive(true);
+        target10[2].SetActive(true);
         yield return new WaitForSeconds(7f);
-        if (target1o[1] != null)
+        if (target10[1] != null)
         {
-            target1o[1].SetActive(false);
+            target10[1].SetActive(false);
         }
-        if (target1o[2] != null)
+        if (target10[2] != null)
         {
-            target1o[2].SetActive(false);
+            target10[2].SetActive(false);
         }
-        target1o[3].SetActive(true);
+        target10[3].SetActive(true);
         yield return new WaitForSeconds(5f);
-        if (target1o[3] != null)
+        if (target10[3] != null)
         {
-            target1o[3].SetActive(false);
+            target10[3].SetActive(false);
         }
-        target1o[4].SetActive(true);
-        target1o[2].SetActive(true);
-        target1o[5].SetActive(true);
+        target10[4].SetActive(true);
+        target10[2].SetActive(true);
+        target10[5].SetActive(true);
         yield return new WaitForSeconds(10f);
-        if (target1o[4] != null)
+        if (target10[4] != null)
         {
-            target1o[4].SetActive(false);
+            target10[4].SetActive(false);
         }
-        if (target1o[2] != null)
+        if (target10[2] != null)
         {
-            target1o[2].SetActive(false);
+            target10[2].SetActive(false);
         }
-        if (target1o[5] != null)
+        if (target10[5] != null)
         {
-            target1o[5].SetActive(false);
+            target10[5].SetActive(false);
         }
     }
 
